@@ -31,8 +31,9 @@ while ((line = Console.ReadLine()) != null)
 				Console.WriteLine("frame " + frame + ", timeScale " + Time.timeScale);
 				break;
 			case "send":
-				FenneVelScene.Find(word[1]).SendMessage(word[2], word.Length == 3 ? null : bool.Parse(word[3]));
-				Console.WriteLine("sent " + word[2] + " to " + word[1]);
+				GameObject target = FenneVelScene.Find(word[1]);
+				target.SendMessage(word[2], word.Length == 3 ? null : bool.Parse(word[3]));
+				Console.WriteLine((target.activeInHierarchy ? "sent " : "not sent, inactive: ") + word[2] + " to " + word[1]);
 				break;
 			case "hit":
 				FenneVelGame.Instance.player.SendMessage("OnCollisionEnter", new Collision { gameObject = FenneVelScene.Find(word[1]) });
@@ -83,8 +84,9 @@ static float Number(string text)
 // Objects by name, numbers rounded, lists and plain values field by field
 static string Format(object value)
 {
-	if (value is UnityEngine.Object o)
+	if (value == null || value is UnityEngine.Object)
 	{
+		UnityEngine.Object o = value as UnityEngine.Object;
 		return o ? o.name : "none";
 	}
 	if (value is float f)
@@ -95,7 +97,7 @@ static string Format(object value)
 	{
 		return "[" + string.Join(", ", list.Cast<object>().Select(Format)) + "]";
 	}
-	if (value == null || value is string || value.GetType().IsPrimitive)
+	if (value is string || value.GetType().IsPrimitive)
 	{
 		return value + "";
 	}

@@ -292,9 +292,13 @@ namespace UnityEngine
 			return GetComponent<T>() ?? transform.children.Select(t => t.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c);
 		}
 
-		// Calls the method, private too, on each script of the object, with the value if it takes one
+		// Calls the method, private too, on each script of an active object, with the value if it takes one
 		public void SendMessage(string methodName, object value = null)
 		{
+			if (!activeInHierarchy)
+			{
+				return;
+			}
 			foreach (MonoBehaviour m in components.OfType<MonoBehaviour>().ToArray())
 			{
 				m.Call(methodName, value);
