@@ -51,7 +51,7 @@ while ((line = Console.ReadLine()) != null)
 				Console.WriteLine("steer angle " + word[1]);
 				break;
 			case "show":
-				FenneVelScene.Find(word[1]);
+				FenneVelScene.Find(word[1]);	// says when there is none
 				foreach (GameObject go in Engine.objects.Where(o => o.name == word[1]))
 				{
 					Transform t = go.transform;
