@@ -122,6 +122,11 @@ public class FenneVelTests
 			Frames(1);
 			Assert.Equal(320, needle.rotation.eulerAngles.z, 2);
 		}
+		Speedometer speedometer = Find("Speedometer").GetComponent<Speedometer>();
+		speedometer.maxSpeed = 150;
+		Send("Speedometer", "Start");
+		speedometer.UpdateSpeedometer(20);
+		Assert.Equal(330, needle.rotation.eulerAngles.z, 2);
 	}
 
 	[Fact]

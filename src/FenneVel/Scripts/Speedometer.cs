@@ -24,7 +24,7 @@ public class Speedometer : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		oneDegree = maxSpeed / fullAngle;
+		oneDegree = (float)maxSpeed / fullAngle;
 	}
 	
 	public void UpdateSpeedometer(float value)
